@@ -17,11 +17,10 @@ namespace Plugin.LogEventSinks
 		public void Emit(LogEvent logEvent)
 		{
 			var message = logEvent.RenderMessage(_formatProvider);
-			// Debug, Verbose, Warning and Fatal all fall through to Warn; Fatal loses its
-			// exception.
-			if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+			// Error and Fatal go to Error; Debug, Verbose and Warning fall through to Warn.
+			if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
 				PluginContext.Log.Error(message, logEvent.Exception);
-			else if (logEvent.Level == LogEventLevel.Error)
+			else if (logEvent.Level >= LogEventLevel.Error)
 				PluginContext.Log.Error(message);
 			else if (logEvent.Level == LogEventLevel.Information)
 				PluginContext.Log.Info(message);
