@@ -57,7 +57,7 @@ namespace Plugin
 			.Enrich.WithProperty("SourceName", Consts.SourceName)
 			.Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
 			.Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
-			.WriteTo.Http(Consts.ElkUrl, queueLimitBytes: null)               // Логирование в ElasticsearcH
+			.WriteTo.Http(Consts.ElkUrl, queueLimitBytes: null)               // Логирование в Elasticsearch
 			.WriteTo.Sentry(item =>
 			{
 				item.Dsn = Consts.SentryDsn;
