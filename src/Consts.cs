@@ -3,9 +3,6 @@ namespace Plugin
     public static class Consts
     {
         public const int PluginLicenseModuleId = 21016318;
-        /// <summary>
-        /// Also used as the Sentry environment and release tags together with ReleaseVersion.
-        /// </summary>
         public const string SentryDsn = "https://PUBLIC_KEY@sentry.example/0";
         public const string ElkUrl = "https://logs.example";
         public const string ReleaseVersion = "0.13.18";
